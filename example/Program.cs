@@ -42,12 +42,16 @@ public static class Program
         string line;
         while (!Application.quitRequested && (line = commands.ReadLine()) != null)
         {
-            Play(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+            Play(line);
         }
     }
 
-    static void Play(string[] words)
+    /// <summary>
+    /// Plays one command line.
+    /// </summary>
+    public static void Play(string line)
     {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string command = words.Length > 0 ? words[0] : "";
         if (command == "wait" && words.Length == 2)
         {
