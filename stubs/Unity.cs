@@ -242,7 +242,7 @@ namespace UnityEngine
     /// </summary>
     public static class Engine
     {
-        public static int frameCount;
+        internal static int frameCount;
         internal static double clock;
 
         /// <summary>
@@ -363,11 +363,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d)
         {
             return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
-        public static Vector3 operator *(float d, Vector3 a)
-        {
-            return a * d;
         }
 
         /// <summary>
