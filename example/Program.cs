@@ -143,17 +143,20 @@ public static class Program
             Vector3 p = o.transform.position;
             string line = string.Format(c, "{0} {1} pos={2:0.00},{3:0.00},{4:0.00} rotz={5:0.000} scale={6:0.00}",
                 o.name, o.activeInHierarchy ? "shown" : "hidden", p.x, p.y, p.z, o.transform.rotation.z, o.transform.localScale.x);
-            if (o.GetComponent<Text>() != null)
+            Text text = o.GetComponent<Text>();
+            Button button = o.GetComponent<Button>();
+            Image image = o.GetComponent<Image>();
+            if (text != null)
             {
-                line += " text=\"" + o.GetComponent<Text>().text + "\"";
+                line += " text=\"" + text.text + "\"";
             }
-            if (o.GetComponent<Button>() != null)
+            if (button != null)
             {
-                line += " interactable=" + (o.GetComponent<Button>().interactable ? "true" : "false");
+                line += " interactable=" + (button.interactable ? "true" : "false");
             }
-            if (o.GetComponent<Image>() != null)
+            if (image != null)
             {
-                Color32 color = o.GetComponent<Image>().color;
+                Color32 color = image.color;
                 line += " color=" + color.r + "," + color.g + "," + color.b + "," + color.a;
             }
             Console.WriteLine(line);
