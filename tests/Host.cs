@@ -17,9 +17,13 @@ static class Host
     /// </summary>
     public const string Begin = "click startButton\nclick playButton\nwait 4";
     /// <summary>
-    /// Four lives lost from Begin, and the game-over panel shown.
+    /// Four lives lost in play, and the game-over panel shown.
     /// </summary>
-    public const string GameOver = Begin + "\nenter Hole\nwait 4\nenter Hole\nwait 4\nenter Hole\nwait 4\nenter Hole\nwait 3";
+    public const string LoseAllLives = "\nenter Hole\nwait 4\nenter Hole\nwait 4\nenter Hole\nwait 4\nenter Hole\nwait 3";
+    /// <summary>
+    /// From the menu to the game-over panel.
+    /// </summary>
+    public const string GameOver = Begin + LoseAllLives;
 
     static StringWriter output;
     // The Firebase stand-in prints from another thread, so what is printed is read under this lock.

@@ -58,8 +58,7 @@ public class AdRules
     [Fact]
     public void TwoWatchedAdsLeaveNoChanceAndTheRetryButtonCannotBePressed()
     {
-        string lose = "\nenter Hole\nwait 4\nenter Hole\nwait 4\nenter Hole\nwait 4\nenter Hole\nwait 3";
-        string printed = Host.Start("First=1", Host.GameOver + "\nclick riprovaButton\nwait 4" + lose + "\nclick riprovaButton\nwait 4" + lose + "\nshow");
+        string printed = Host.Start("First=1", Host.GameOver + "\nclick riprovaButton\nwait 4" + Host.LoseAllLives + "\nclick riprovaButton\nwait 4" + Host.LoseAllLives + "\nshow");
         Assert.Contains("text=\"[ 0 ]\"", Host.Line(printed, "contatoreADSText"));
         Assert.Contains("interactable=false", Host.Line(printed, "riprovaButton"));
         Assert.Contains("riprovaButton can't be pressed", Host.Do("click riprovaButton"));
