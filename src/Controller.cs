@@ -969,7 +969,11 @@ public class Controller : MonoBehaviour {
   public void OnContinue () { 
     source.PlayOneShot (noticeSound, 1f);
     pannelloPausa.SetActive (false);
-    Time.timeScale = 1;
+    // The tutorial and the game-over panel keep time stopped until they are closed.
+    if (tutorial1.activeSelf == false && pannelloGameover.activeSelf == false) 
+    {
+      Time.timeScale = 1;
+    }
   }
 
   public void OnMenu () { 
@@ -1110,8 +1114,8 @@ public class Controller : MonoBehaviour {
   void OnApplicationPause(bool pause)
   {
     // Focus loss opens the pause panel and focus return resumes at once, so the player comes back
-    // to a running game, not to the paused panel; a game-over panel is not reopened because
-    // OnPause checks onGameoverActive.
+    // to a running game, not to the paused panel, unless the tutorial or the game-over panel is
+    // still showing; a game-over panel is not reopened because OnPause checks onGameoverActive.
     if (pause) {OnPause ();} else {OnContinue();}
   }
 

@@ -95,6 +95,7 @@ public class PauseRules
     {
         string printed = Host.Start("First=1", Host.GameOver + "\nkey escape 0.1\nfocus off\nshow");
         Assert.Contains(" hidden ", Host.Line(printed, "pannelloPausa"));
+        Assert.Contains("scene 1 timeScale 0", Host.Do("focus on\nshow"));
     }
 
     [Fact]
@@ -105,6 +106,7 @@ public class PauseRules
         printed = Host.Do("wait 0.2\nshow");
         Assert.Contains("scene 1 timeScale 0", printed);
         Assert.Contains(" shown ", Host.Line(printed, "tutorial1"));
+        Assert.Contains("scene 1 timeScale 0", Host.Do("focus off\nfocus on\nshow"));
         printed = Host.Do("click okButton\nshow");
         Assert.Contains("scene 1 timeScale 1", printed);
         Assert.Contains(" hidden ", Host.Line(printed, "tutorial1"));
