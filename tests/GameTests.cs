@@ -5,7 +5,7 @@ using Xunit;
 public class GameTests
 {
     [Fact]
-    public void G1_ARunStartsOnTheChosenFloorWithThreeLivesAndCountsDown()
+    public void ARunStartsOnTheChosenFloorWithThreeLivesAndCountsDown()
     {
         string printed = Host.Start("Floor=40\nFirst=1", "click startButton\nclick level40Btn\nclick playButton\nwait 1\nshow");
         Assert.Contains("analytics post_score score 40", printed);
@@ -26,7 +26,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G2_KeysOnWindowsAndTouchOnAndroidTiltTheBarAboutItsFarEnd()
+    public void KeysOnWindowsAndTouchOnAndroidTiltTheBarAboutItsFarEnd()
     {
         string a = Host.Start("First=1", Host.Begin + "\nkey a 0.5\nshow");
         Assert.True(Host.Value(Host.Line(a, "Barra"), "rotz=") < 0);
@@ -55,7 +55,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G3_TheCountdownShowsFiftySecondsAndCostsALifeAtZero()
+    public void TheCountdownShowsFiftySecondsAndCostsALifeAtZero()
     {
         Assert.Contains("text=\"48\"", Host.Line(Host.Start("First=1", Host.Begin + "\nwait 1\nshow"), "count"));
         string printed = Host.Do("wait 48\nshow");
@@ -67,7 +67,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G4_EnteringTheEndCostsALifeAndBringsANewBallAfterHalfASecond()
+    public void EnteringTheEndCostsALifeAndBringsANewBallAfterHalfASecond()
     {
         string printed = Host.Start("First=1", Host.Begin + "\nwait 5\nenter End\nwait 0.4\nshow");
         Assert.Contains("sound lostLife", printed);
@@ -79,7 +79,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G5_AWatchedAdGivesThreeLivesAndANewBall()
+    public void AWatchedAdGivesThreeLivesAndANewBall()
     {
         string printed = Host.Start("First=1", Host.GameOver + "\nclick riprovaButton\nshow");
         Assert.Contains("scene 1 timeScale 1", printed);
@@ -90,7 +90,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G6_AnExitClimbsAFloorAfterTwoSecondsAndEasesThePlane()
+    public void AnExitClimbsAFloorAfterTwoSecondsAndEasesThePlane()
     {
         string printed = Host.Start("First=1", Host.Begin + "\nenter Next\nwait 1.9\nshow");
         Assert.Contains("sound nextLevel", printed);
@@ -102,7 +102,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G7_AnExitOnFloorFiftyShowsTheFinalPanel()
+    public void AnExitOnFloorFiftyShowsTheFinalPanel()
     {
         string climb = string.Concat(System.Linq.Enumerable.Repeat("\nenter Next\nwait 5", 10));
         string printed = Host.Start("Floor=40\nFirst=1", "click startButton\nclick level40Btn\nclick playButton\nwait 4" + climb + "\nshow");
@@ -114,7 +114,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G8_EscapeOrLosingFocusPausesAndContinueOrFocusResumes()
+    public void EscapeOrLosingFocusPausesAndContinueOrFocusResumes()
     {
         string printed = Host.Start("First=1", Host.Begin + "\nkey escape 0.1\nshow");
         Assert.Contains("scene 1 timeScale 0", printed);
@@ -129,7 +129,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G9_MenuFromPauseLoadsSceneZeroWithTimeRunningAndNoAds()
+    public void MenuFromPauseLoadsSceneZeroWithTimeRunningAndNoAds()
     {
         string printed = Host.Start("First=1", Host.Begin + "\nkey escape 0.1\nclick pauseMenuButton\nshow");
         Assert.Contains("sound noticeSound\nscene 0\n", printed);
@@ -138,7 +138,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G10_ObstaclesMoveWithTime()
+    public void ObstaclesMoveWithTime()
     {
         Host.Start("First=1", Host.Begin);
         Assert.Equal(-1.1f + 2.2f * PingPong(Time.time * 0.75f), GameObject.Find("Horizzontal").transform.localPosition.x, 3);

@@ -6,7 +6,7 @@ using Xunit;
 public class MenuTests
 {
     [Fact]
-    public void M1_FirstOpenSeedsFloorOneUnlocksLevelOneOnlyAndLogsIn()
+    public void FirstOpenSeedsFloorOneUnlocksLevelOneOnlyAndLogsIn()
     {
         string shown = Host.Start("", "show");
         Assert.Equal(1, PlayerPrefs.GetInt("Floor"));
@@ -35,7 +35,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M2_ChoosingALevelSelectsAndHighlightsItButNotALockedOne()
+    public void ChoosingALevelSelectsAndHighlightsItButNotALockedOne()
     {
         string printed = Host.Start("Floor=20", "click startButton\nclick level20Btn\nclick level30Btn\nshow");
         Assert.Contains("sound startBtnSound", printed);
@@ -51,7 +51,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M3_StartingTheGameLoadsSceneOneAfterTheStartSound()
+    public void StartingTheGameLoadsSceneOneAfterTheStartSound()
     {
         string printed = Host.Start("First=1", "click startButton\nclick playButton\nwait 0.7");
         Assert.Equal(2, printed.Split('\n').Count(l => l == "sound startBtnSound"));
@@ -60,7 +60,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M4_EscapeOrQuitButtonAsksAndYesQuits()
+    public void EscapeOrQuitButtonAsksAndYesQuits()
     {
         string[] printed = Host.Start("", "key escape 0.1\nshow\nclick noButton\nshow\nclick quitButton\nclick yesButton\nshow").Split('\n');
         string[] panel = printed.Where(l => l.StartsWith("quitPanel ")).ToArray();
